@@ -60,6 +60,7 @@ public class er_diren : MonoBehaviour
 		this.cg = (contrlgame)gameObject.GetComponent( typeof(contrlgame) );
 		this.anni = (Animator)base.gameObject.GetComponent( typeof(Animator) );
 		this.alldi = GameObject.FindGameObjectsWithTag( "friend" );
+		this.weapani = (Animator)base.transform.FindChild( "weapon" ).GetComponent( typeof(Animator) );
 	}
 
 	private void Start()

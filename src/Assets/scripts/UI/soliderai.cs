@@ -70,7 +70,7 @@ public class soliderai : MonoBehaviour {//己方角色的ai脚本
     private void soliderupdate()
     {
         gs = cg.getgamestate();
-        if(gs == contrlgame.gamestate.START)//在开始阶段把角色的球形碰撞关了 打开box碰撞
+        if(gs == contrlgame.gamestate.READY)//在开始阶段把角色的球形碰撞关了 打开box碰撞
         {
             transform.GetComponent<SphereCollider>().enabled = false;
             transform.GetComponent<BoxCollider>().enabled = true;
