@@ -30,12 +30,12 @@ public static class Scenes
             f.AddComponent<mousetuo>();
             return f;
         }
-        var zhanshi = friend("zhanshi", 3);
+        var zhanshi = friend("zhanshi", 4);
         var fire = friend("fire", 10);
         var yuan = unit("yuan", "diren", 10);
         yuan.AddComponent<direnai>();
         yuan.AddComponent<d_crezidan>();
-        var jin = unit("jin", "diren", 3);
+        var jin = unit("jin", "diren", 4);
         jin.AddComponent<er_diren>();
         child(jin, "weapon").AddComponent<Animator>();
 
