@@ -11,15 +11,19 @@ public static class Scenes
         tiao.AddComponent<UIProgressBar>();
         var ming = new GameObject("mingzi") { layer = 5 };
         ming.AddComponent<UILabel>();
+        void lifebar(GameObject u)
+        {
+            var bar = child(u, "em_xuetiao").AddComponent<lifetiaoscript>();
+            bar.prefabv = tiao;
+            bar.nickname = ming;
+        }
         GameObject unit(string name, string tag, float reach)
         {
             var u = new GameObject(name) { tag = tag };
             u.AddComponent<Animator>();
             u.AddComponent<SphereCollider>().radius = reach;
             u.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-            var bar = child(u, "em_xuetiao").AddComponent<lifetiaoscript>();
-            bar.prefabv = tiao;
-            bar.nickname = ming;
+            lifebar(u);
             return u;
         }
         GameObject friend(string name, float reach)
@@ -41,9 +45,7 @@ public static class Scenes
 
         var qizi = new GameObject("ch_qizi");
         qizi.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-        var bar = child(qizi, "em_xuetiao").AddComponent<lifetiaoscript>();
-        bar.prefabv = tiao;
-        bar.nickname = ming;
+        lifebar(qizi);
         var zidan = new GameObject("zidan ");
         zidan.AddComponent<zidanscript>();
         zidan.AddComponent<SphereCollider>().radius = 0.25f;
