@@ -46,7 +46,7 @@ public static class Scenes
         var qizi = new GameObject("ch_qizi");
         qizi.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
         lifebar(qizi);
-        var zidan = new GameObject("zidan ");
+        var zidan = new GameObject("zidan");
         zidan.AddComponent<zidanscript>();
         zidan.AddComponent<SphereCollider>().radius = 0.25f;
         var zidan_1 = new GameObject("zidan_1");

@@ -104,6 +104,7 @@ public class GameTests
         var friend = GameObject.Find("zhanshi(Clone)").GetComponent<soliderai>();
         var (jin, yuan) = (GameObject.Find("jin(Clone)"), GameObject.Find("yuan(Clone)"));
         until(() => friend.getsoliderstate() == soliderai.soliderState.ATTACK);
+        until(() => GameObject.Find("zidan(Clone)") != null);
         until(() => bar(jin) < 1);
         Assert.Equal(0.8f, bar(jin), 3);
         until(() => jin == null);

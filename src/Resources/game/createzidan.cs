@@ -26,7 +26,7 @@ public class createzidan : MonoBehaviour
 	}
 	private void czidan()
 	{	
-		GameObject gameObject = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/zidan " ) ) as GameObject;
+		GameObject gameObject = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/zidan" ) ) as GameObject;
 		gameObject.transform.parent = base.gameObject.transform;
 		gameObject.transform.position = base.gameObject.transform.position;
 	}
