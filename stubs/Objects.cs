@@ -51,8 +51,7 @@ namespace UnityEngine
             if (Player.scene.Contains(this)) Player.awake(c);
             return c;
         }
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+        public T GetComponent<T>() where T : Component => (T)components.FirstOrDefault(c => c is T);
         public T GetComponentInChildren<T>() where T : Component =>
             GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
         public void SendMessage(string methodName) => Player.send(this, methodName, null);
@@ -66,7 +65,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
         internal Component clone(GameObject to)

@@ -167,7 +167,7 @@ public class contrlgame : MonoBehaviour
 	private void daoji()
 	{
 		this.daojishiob = GameObject.Find( "daojishi" );
-		this.dao_ui = (UILabel)this.daojishiob.GetComponent( typeof(UILabel) );
+		this.dao_ui = this.daojishiob.GetComponent<UILabel>();
 		this.time_g -= Time.deltaTime;
 		this.dao_ui.text = string.Empty + (int)this.time_g;
 		if (this.time_g <= 0f) {
@@ -179,7 +179,7 @@ public class contrlgame : MonoBehaviour
 	private void loaddaoji()
 	{
 		this.daojishiob = GameObject.Find( "daojishi" );
-		this.dao_ui = (UILabel)this.daojishiob.GetComponent( typeof(UILabel) );
+		this.dao_ui = this.daojishiob.GetComponent<UILabel>();
 		this.time_l -= Time.deltaTime;
 		this.dao_ui.text = string.Empty + (int)this.time_l;
 		if (this.time_l <= 0f) {

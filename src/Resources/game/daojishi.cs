@@ -17,7 +17,7 @@ public class daojishi : MonoBehaviour
 	private void dao()
 	{
 		this.time_g -= Time.deltaTime;
-		this.daoui = (UILabel)base.gameObject.GetComponent( typeof(UILabel) );
+		this.daoui = base.gameObject.GetComponent<UILabel>();
 		this.daoui.text = string.Empty + (int)this.time_g;
 	}
 }

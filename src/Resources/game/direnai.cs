@@ -55,8 +55,8 @@ public class direnai : MonoBehaviour
 	private void Awake()
 	{
 		GameObject gameObject = GameObject.Find( "gamemanager" );
-		this.cg = (contrlgame)gameObject.GetComponent( typeof(contrlgame) );
-		this.anni = (Animator)base.gameObject.GetComponent( typeof(Animator) );
+		this.cg = gameObject.GetComponent<contrlgame>();
+		this.anni = base.gameObject.GetComponent<Animator>();
 		this.alldi = GameObject.FindGameObjectsWithTag( "friend" );
 	}
 
@@ -147,24 +147,24 @@ public class direnai : MonoBehaviour
 		while (this.bool_qh) {
 
 			if (x == direnai.fangweiqh.QIAN) {
-				base.transform.Translate( Vector3.left * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.left * num * Time.deltaTime, Space.World );
 				this.bool_qh = false;
 				this.bool_zy = true;
 			}
 			if (x == direnai.fangweiqh.HOU) {
-				base.transform.Translate( Vector3.right * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.right * num * Time.deltaTime, Space.World );
 				this.bool_qh = false;
 				this.bool_zy = true;
 			}
 		}
 		while (this.bool_zy) {
 			if (y == direnai.fangweizy.YOU) {
-				base.transform.Translate( Vector3.forward * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.forward * num * Time.deltaTime, Space.World );
 				this.bool_qh = true;
 				this.bool_zy = false;
 			}
 			if (y == direnai.fangweizy.ZUO) {
-				base.transform.Translate( Vector3.back * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.back * num * Time.deltaTime, Space.World );
 				this.bool_qh = true;
 				this.bool_zy = false;
 			}
@@ -178,7 +178,7 @@ public class direnai : MonoBehaviour
 			int num2 = 0;
 			for (int i = 0; i < this.alldi.Length; i++) {
 				float num3 = Vector3.Distance( base.gameObject.transform.position, this.alldi[i].transform.position );
-				if ((double)num3 <= (double)num) {
+				if (num3 <= num) {
 					num = num3;
 					num2 = i;
 				}
@@ -191,10 +191,10 @@ public class direnai : MonoBehaviour
 	private direnai.fangweiqh qoh(GameObject tar)
 	{
 		direnai.fangweiqh result = direnai.fangweiqh.QIAN;
-		if ((double)tar.transform.position.x > (double)base.transform.position.x) {
+		if (tar.transform.position.x > base.transform.position.x) {
 			result = direnai.fangweiqh.HOU;
 		}
-		if ((double)tar.transform.position.x < (double)base.transform.position.x) {
+		if (tar.transform.position.x < base.transform.position.x) {
 			result = direnai.fangweiqh.QIAN;
 		}
 		return result;
@@ -203,10 +203,10 @@ public class direnai : MonoBehaviour
 	private direnai.fangweizy zoy(GameObject tar)
 	{
 		direnai.fangweizy result = direnai.fangweizy.YOU;
-		if ((double)tar.transform.position.z > (double)base.transform.position.z) {
+		if (tar.transform.position.z > base.transform.position.z) {
 			result = direnai.fangweizy.YOU;
 		}
-		if ((double)tar.transform.position.z < (double)base.transform.position.z) {
+		if (tar.transform.position.z < base.transform.position.z) {
 			result = direnai.fangweizy.ZUO;
 		}
 		return result;
@@ -214,7 +214,7 @@ public class direnai : MonoBehaviour
 
 	private void fanweixianzhi()
 	{
-		base.transform.position = new Vector3(Mathf.Clamp( base.transform.position.x, (float)this.xmin, (float)this.xmax ),1f, Mathf.Clamp( base.transform.position.z, (float)this.zmin, (float)this.zmax ));
+		base.transform.position = new Vector3(Mathf.Clamp( base.transform.position.x, this.xmin, this.xmax ),1f, Mathf.Clamp( base.transform.position.z, this.zmin, this.zmax ));
 	}
 
 	private void OnTriggerEnter(Collider coll)
@@ -240,10 +240,10 @@ public class direnai : MonoBehaviour
 
 	private float getxue(Collider cooo)
 	{
-		GameObject gameObject = ((Component)cooo.transform.FindChild( "em_xuetiao" )).gameObject;
-		this.lifet = (lifetiaoscript)gameObject.GetComponent( typeof(lifetiaoscript) );
+		GameObject gameObject = cooo.transform.FindChild( "em_xuetiao" ).gameObject;
+		this.lifet = gameObject.GetComponent<lifetiaoscript>();
 		GameObject gameObject2 = this.lifet.gettiao();
-		UIProgressBar uIProgressBar = (UIProgressBar)gameObject2.GetComponent( typeof(UIProgressBar) );
+		UIProgressBar uIProgressBar = gameObject2.GetComponent<UIProgressBar>();
 		return uIProgressBar.value;
 	}
 

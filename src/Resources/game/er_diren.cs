@@ -57,10 +57,10 @@ public class er_diren : MonoBehaviour
 	private void Awake()
 	{
 		GameObject gameObject = GameObject.Find( "gamemanager" );
-		this.cg = (contrlgame)gameObject.GetComponent( typeof(contrlgame) );
-		this.anni = (Animator)base.gameObject.GetComponent( typeof(Animator) );
+		this.cg = gameObject.GetComponent<contrlgame>();
+		this.anni = base.gameObject.GetComponent<Animator>();
 		this.alldi = GameObject.FindGameObjectsWithTag( "friend" );
-		this.weapani = (Animator)base.transform.FindChild( "weapon" ).GetComponent( typeof(Animator) );
+		this.weapani = base.transform.FindChild( "weapon" ).GetComponent<Animator>();
 	}
 
 	private void Start()
@@ -156,24 +156,24 @@ public class er_diren : MonoBehaviour
 		while (this.bool_qh) {
 
 			if (x == er_diren.fangweiqh.QIAN) {
-				base.transform.Translate( Vector3.left * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.left * num * Time.deltaTime, Space.World );
 				this.bool_qh = false;
 				this.bool_zy = true;
 			}
 			if (x == er_diren.fangweiqh.HOU) {
-				base.transform.Translate( Vector3.right * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.right * num * Time.deltaTime, Space.World );
 				this.bool_qh = false;
 				this.bool_zy = true;
 			}
 		}
 		while (this.bool_zy) {
 			if (y == er_diren.fangweizy.YOU) {
-				base.transform.Translate( Vector3.forward * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.forward * num * Time.deltaTime, Space.World );
 				this.bool_qh = true;
 				this.bool_zy = false;
 			}
 			if (y == er_diren.fangweizy.ZUO) {
-				base.transform.Translate( Vector3.back * (float)num * Time.deltaTime, Space.World );
+				base.transform.Translate( Vector3.back * num * Time.deltaTime, Space.World );
 				this.bool_qh = true;
 				this.bool_zy = false;
 			}
@@ -187,7 +187,7 @@ public class er_diren : MonoBehaviour
 			int num2 = 0;
 			for (int i = 0; i < this.alldi.Length; i++) {
 				float num3 = Vector3.Distance( base.gameObject.transform.position, this.alldi[i].transform.position );
-				if ((double)num3 <= (double)num) {
+				if (num3 <= num) {
 					num = num3;
 					num2 = i;
 				}
@@ -200,10 +200,10 @@ public class er_diren : MonoBehaviour
 	private er_diren.fangweiqh qoh(GameObject tar)
 	{
 		er_diren.fangweiqh result = er_diren.fangweiqh.QIAN;
-		if ((double)tar.transform.position.x > (double)base.transform.position.x) {
+		if (tar.transform.position.x > base.transform.position.x) {
 			result = er_diren.fangweiqh.HOU;
 		}
-		if ((double)tar.transform.position.x < (double)base.transform.position.x) {
+		if (tar.transform.position.x < base.transform.position.x) {
 			result = er_diren.fangweiqh.QIAN;
 		}
 		return result;
@@ -212,10 +212,10 @@ public class er_diren : MonoBehaviour
 	private er_diren.fangweizy zoy(GameObject tar)
 	{
 		er_diren.fangweizy result = er_diren.fangweizy.YOU;
-		if ((double)tar.transform.position.z > (double)base.transform.position.z) {
+		if (tar.transform.position.z > base.transform.position.z) {
 			result = er_diren.fangweizy.YOU;
 		}
-		if ((double)tar.transform.position.z < (double)base.transform.position.z) {
+		if (tar.transform.position.z < base.transform.position.z) {
 			result = er_diren.fangweizy.ZUO;
 		}
 		return result;
@@ -223,7 +223,7 @@ public class er_diren : MonoBehaviour
 
 	private void fanweixianzhi()
 	{
-		base.transform.position = new Vector3(Mathf.Clamp( base.transform.position.x, (float)this.xmin, (float)this.xmax ),1f, Mathf.Clamp( base.transform.position.z, (float)this.zmin, (float)this.zmax ));
+		base.transform.position = new Vector3(Mathf.Clamp( base.transform.position.x, this.xmin, this.xmax ),1f, Mathf.Clamp( base.transform.position.z, this.zmin, this.zmax ));
 	}
 
 	private void OnTriggerEnter(Collider coll)
@@ -249,10 +249,10 @@ public class er_diren : MonoBehaviour
 
 	private float getxue(Collider cooo)
 	{
-		GameObject gameObject = ((Component)cooo.transform.FindChild( "em_xuetiao" )).gameObject;
-		this.lifet = (lifetiaoscript)gameObject.GetComponent( typeof(lifetiaoscript) );
+		GameObject gameObject = cooo.transform.FindChild( "em_xuetiao" ).gameObject;
+		this.lifet = gameObject.GetComponent<lifetiaoscript>();
 		GameObject gameObject2 = this.lifet.gettiao();
-		UIProgressBar uIProgressBar = (UIProgressBar)gameObject2.GetComponent( typeof(UIProgressBar) );
+		UIProgressBar uIProgressBar = gameObject2.GetComponent<UIProgressBar>();
 		return uIProgressBar.value;
 	}
 

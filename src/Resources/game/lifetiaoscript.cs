@@ -53,7 +53,7 @@ public class lifetiaoscript : MonoBehaviour
 	
 	private void jiance()
 	{
-		this.uipro = (UIProgressBar)this.tiaotiao.GetComponent( typeof(UIProgressBar) );
+		this.uipro = this.tiaotiao.GetComponent<UIProgressBar>();
 		if (this.uipro.value == 0f) {
 			this.fa = base.gameObject.transform.parent.gameObject;
 
