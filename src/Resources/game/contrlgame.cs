@@ -113,12 +113,12 @@ public class contrlgame : MonoBehaviour
 		}
 		if (this.game_state == contrlgame.gamestate.END  ) {
 			this.allziji = GameObject.FindGameObjectsWithTag( "friend" );
-			foreach(GameObject dd in allziji) {
-				GameObject gameObject = dd.transform.FindChild("em_xuetiao").gameObject;
-				lifetiaoscript component = gameObject.GetComponent<lifetiaoscript>();
-				UnityEngine.Object.Destroy( component.gettiao() );
-				UnityEngine.Object.Destroy( component.getming() );
-				UnityEngine.Object.Destroy(dd);
+			foreach(GameObject ziji in allziji) {
+				GameObject xue = ziji.transform.FindChild("em_xuetiao").gameObject;
+				lifetiaoscript lifet = xue.GetComponent<lifetiaoscript>();
+				UnityEngine.Object.Destroy( lifet.gettiao() );
+				UnityEngine.Object.Destroy( lifet.getming() );
+				UnityEngine.Object.Destroy(ziji);
 			}
 			this.num_guan++;
 			this.changestate( contrlgame.gamestate.READY );
@@ -151,17 +151,17 @@ public class contrlgame : MonoBehaviour
 
 	public void openui(string uiname)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/" + uiname ) ) as GameObject;
-		gameObject.transform.parent = GameObject.Find( "main" ).transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = Vector3.zero;
+		GameObject ui = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/" + uiname ) ) as GameObject;
+		ui.transform.parent = GameObject.Find( "main" ).transform;
+		ui.transform.localScale = Vector3.one;
+		ui.transform.localPosition = Vector3.zero;
 	}
 	private void openintro(string uiname)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/" + uiname ) ) as GameObject;
-		gameObject.transform.parent = GameObject.Find( "main" ).transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = new Vector3(330f,80f,0);
+		GameObject ui = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/" + uiname ) ) as GameObject;
+		ui.transform.parent = GameObject.Find( "main" ).transform;
+		ui.transform.localScale = Vector3.one;
+		ui.transform.localPosition = new Vector3(330f,80f,0);
 	}
 
 	private void daoji()
@@ -189,10 +189,10 @@ public class contrlgame : MonoBehaviour
 		}
 	}
 
-	public  void open_prefab(string pra_name, Vector3 vvv)
+	public  void open_prefab(string pra_name, Vector3 pos)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/" + pra_name ) ) as GameObject;
-		gameObject.transform.position = vvv;
+		GameObject go = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/" + pra_name ) ) as GameObject;
+		go.transform.position = pos;
 	}
 
 	private GameObject[] findyouxia()
@@ -210,27 +210,27 @@ public class contrlgame : MonoBehaviour
 		return array;
 	}
 
-	private Vector3[] getyxpos(GameObject[] gg){
-		Vector3[] yy = new Vector3[gg.Length];
-		for(int i = 0; i < gg.Length; i++){
-			yy[i]=gg[i].transform.position;
+	private Vector3[] getyxpos(GameObject[] friends){
+		Vector3[] pos = new Vector3[friends.Length];
+		for(int i = 0; i < friends.Length; i++){
+			pos[i]=friends[i].transform.position;
 		}
-		return yy;
+		return pos;
 	}
-	private string[] getfriname(GameObject[] gg){
-		string[] yy = new string[gg.Length];
-		for(int i = 0; i < gg.Length; i++){
-			yy[i]=gg[i].name;
+	private string[] getfriname(GameObject[] friends){
+		string[] names = new string[friends.Length];
+		for(int i = 0; i < friends.Length; i++){
+			names[i]=friends[i].name;
 		}
-		return yy;
+		return names;
 	}
-	private void createfriend(Vector3[] yy , string[] ss){
-		for(int i = 0; i < yy.Length; i++){
-			if(ss[i]== "fire(Clone)"){
-				GameObject.Instantiate(this.pra_youxia , yy[i] , Quaternion.Euler(new Vector3(0,-90,0)));
+	private void createfriend(Vector3[] pos , string[] names){
+		for(int i = 0; i < pos.Length; i++){
+			if(names[i]== "fire(Clone)"){
+				GameObject.Instantiate(this.pra_youxia , pos[i] , Quaternion.Euler(new Vector3(0,-90,0)));
 			}
-			if(ss[i]== "zhanshi(Clone)"){
-				GameObject.Instantiate(this.pra_zhanshi , yy[i] , Quaternion.Euler(new Vector3(0,-90,0)));
+			if(names[i]== "zhanshi(Clone)"){
+				GameObject.Instantiate(this.pra_zhanshi , pos[i] , Quaternion.Euler(new Vector3(0,-90,0)));
 			}
 		}
 	}

@@ -26,8 +26,8 @@ public class createzidan : MonoBehaviour
 	}
 	private void czidan()
 	{	
-		GameObject gameObject = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/zidan" ) ) as GameObject;
-		gameObject.transform.parent = base.gameObject.transform;
-		gameObject.transform.position = base.gameObject.transform.position;
+		GameObject zidan = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/zidan" ) ) as GameObject;
+		zidan.transform.parent = base.gameObject.transform;
+		zidan.transform.position = base.gameObject.transform.position;
 	}
 }

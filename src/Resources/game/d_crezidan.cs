@@ -26,8 +26,8 @@ public class d_crezidan : MonoBehaviour
 	}
 	private void czidan()
 	{	
-		GameObject gameObject = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/zidan_1" ) ) as GameObject;
-		gameObject.transform.parent = base.gameObject.transform;
-		gameObject.transform.position = base.gameObject.transform.position;
+		GameObject zidan = UnityEngine.Object.Instantiate( Resources.Load( "prefabs/zidan_1" ) ) as GameObject;
+		zidan.transform.parent = base.gameObject.transform;
+		zidan.transform.position = base.gameObject.transform.position;
 	}
 }

@@ -56,8 +56,8 @@ public class er_diren : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = GameObject.Find( "gamemanager" );
-		this.cg = gameObject.GetComponent<contrlgame>();
+		GameObject go = GameObject.Find( "gamemanager" );
+		this.cg = go.GetComponent<contrlgame>();
 		this.anni = base.gameObject.GetComponent<Animator>();
 		this.alldi = GameObject.FindGameObjectsWithTag( "friend" );
 		this.weapani = base.transform.FindChild( "weapon" ).GetComponent<Animator>();
@@ -149,31 +149,31 @@ public class er_diren : MonoBehaviour
 
 	private void yidong()
 	{
-		int num = 8;
-		GameObject gameObject = this.findlessdi();
-		er_diren.fangweiqh x = this.qoh( gameObject );
-		er_diren.fangweizy y = this.zoy( gameObject );
+		int speed = 8;
+		GameObject lessdi = this.findlessdi();
+		er_diren.fangweiqh fa = this.qoh( lessdi );
+		er_diren.fangweizy fz = this.zoy( lessdi );
 		while (this.bool_qh) {
 
-			if (x == er_diren.fangweiqh.QIAN) {
-				base.transform.Translate( Vector3.left * num * Time.deltaTime, Space.World );
+			if (fa == er_diren.fangweiqh.QIAN) {
+				base.transform.Translate( Vector3.left * speed * Time.deltaTime, Space.World );
 				this.bool_qh = false;
 				this.bool_zy = true;
 			}
-			if (x == er_diren.fangweiqh.HOU) {
-				base.transform.Translate( Vector3.right * num * Time.deltaTime, Space.World );
+			if (fa == er_diren.fangweiqh.HOU) {
+				base.transform.Translate( Vector3.right * speed * Time.deltaTime, Space.World );
 				this.bool_qh = false;
 				this.bool_zy = true;
 			}
 		}
 		while (this.bool_zy) {
-			if (y == er_diren.fangweizy.YOU) {
-				base.transform.Translate( Vector3.forward * num * Time.deltaTime, Space.World );
+			if (fz == er_diren.fangweizy.YOU) {
+				base.transform.Translate( Vector3.forward * speed * Time.deltaTime, Space.World );
 				this.bool_qh = true;
 				this.bool_zy = false;
 			}
-			if (y == er_diren.fangweizy.ZUO) {
-				base.transform.Translate( Vector3.back * num * Time.deltaTime, Space.World );
+			if (fz == er_diren.fangweizy.ZUO) {
+				base.transform.Translate( Vector3.back * speed * Time.deltaTime, Space.World );
 				this.bool_qh = true;
 				this.bool_zy = false;
 			}
@@ -183,16 +183,16 @@ public class er_diren : MonoBehaviour
 	public GameObject findlessdi()
 	{
 		if (this.alldi != null) {
-			float num = 100000f;
-			int num2 = 0;
+			float minnum = 100000f;
+			int lessnum = 0;
 			for (int i = 0; i < this.alldi.Length; i++) {
-				float num3 = Vector3.Distance( base.gameObject.transform.position, this.alldi[i].transform.position );
-				if (num3 <= num) {
-					num = num3;
-					num2 = i;
+				float dis = Vector3.Distance( base.gameObject.transform.position, this.alldi[i].transform.position );
+				if (dis <= minnum) {
+					minnum = dis;
+					lessnum = i;
 				}
 			}
-			this.lessdi = this.alldi[num2];
+			this.lessdi = this.alldi[lessnum];
 		}
 		return this.lessdi;
 	}
@@ -247,13 +247,13 @@ public class er_diren : MonoBehaviour
 	{
 	}
 
-	private float getxue(Collider cooo)
+	private float getxue(Collider coll)
 	{
-		GameObject gameObject = cooo.transform.FindChild( "em_xuetiao" ).gameObject;
-		this.lifet = gameObject.GetComponent<lifetiaoscript>();
-		GameObject gameObject2 = this.lifet.gettiao();
-		UIProgressBar uIProgressBar = gameObject2.GetComponent<UIProgressBar>();
-		return uIProgressBar.value;
+		GameObject xue = coll.transform.FindChild( "em_xuetiao" ).gameObject;
+		this.lifet = xue.GetComponent<lifetiaoscript>();
+		GameObject tiao = this.lifet.gettiao();
+		UIProgressBar uipb = tiao.GetComponent<UIProgressBar>();
+		return uipb.value;
 	}
 
 	private void changecollider()

@@ -34,12 +34,11 @@ public class lifetiaoscript : MonoBehaviour
 		this.jiance();
 	}
 	
-	public Vector3 worldtoui(Vector3 pp)
+	public Vector3 worldtoui(Vector3 pos)
 	{
-		Vector3 position = Camera.main.WorldToScreenPoint( pp );
-		position.z = 0f;
-		Vector3 vector = NGUITools.FindCameraForLayer( this.tiaotiao.layer ).ScreenToWorldPoint( position );
-		return vector;
+		Vector3 screenpos = Camera.main.WorldToScreenPoint( pos );
+		screenpos.z = 0f;
+		return NGUITools.FindCameraForLayer( this.tiaotiao.layer ).ScreenToWorldPoint( screenpos );
 	}
 	
 	public GameObject gettiao()

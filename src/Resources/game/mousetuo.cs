@@ -21,6 +21,5 @@ public class mousetuo : MonoBehaviour
 			base.gameObject.transform.position = new Vector3( nowpos.x, 1f, nowpos.z );
 			yield return new WaitForFixedUpdate();
 		}
-		yield break;
 	}
 }

@@ -287,9 +287,9 @@ public class soliderai : MonoBehaviour {//己方角色的ai脚本
     {
     }
 
-    private bool getxue(Collider cooo)
+    private bool getxue(Collider coll)
     {
-        GameObject xue = cooo.transform.FindChild("em_xuetiao").gameObject;
+        GameObject xue = coll.transform.FindChild("em_xuetiao").gameObject;
         lifet = xue.GetComponent<lifetiaoscript>();
         GameObject tiao = lifet.gettiao();
         UIProgressBar uipb = tiao.GetComponent<UIProgressBar>();
