@@ -99,7 +99,7 @@ public class contrlgame : MonoBehaviour
 			UnityEngine.Object.DestroyObject( this.up_ob );
 			this.openui("waitui_2");
 			this.load_time = true;
-			this.savepos = this.getyxpos( this.allziji );
+			this.savepos = this.getfripos( this.allziji );
 			this.savena = this.getfriname(this.allziji);
 			this.numguanqia();
 			
@@ -210,7 +210,7 @@ public class contrlgame : MonoBehaviour
 		return array;
 	}
 
-	private Vector3[] getyxpos(GameObject[] friends){
+	private Vector3[] getfripos(GameObject[] friends){
 		Vector3[] pos = new Vector3[friends.Length];
 		for(int i = 0; i < friends.Length; i++){
 			pos[i]=friends[i].transform.position;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class zidanscript : MonoBehaviour {
 
     private soliderai si;
-    private GameObject dididi;
+    private GameObject lessdi;
     private GameObject fu;
     private GameObject ch_xutiao;
     private lifetiaoscript lfsc;
@@ -15,14 +15,14 @@ public class zidanscript : MonoBehaviour {
 	private void Start () {
         fu = gameObject.transform.parent.gameObject;
         si = fu.GetComponent<soliderai>();
-        dididi = si.findlessdi();
+        lessdi = si.findlessdi();
         Invoke("des_z", 1.5f);
 	}
 	
 	private void Update () {
-        if(dididi!=null)
+        if(lessdi!=null)
         {
-            transform.LookAt(dididi.transform.position);
+            transform.LookAt(lessdi.transform.position);
             transform.Translate(Vector3.forward * 2);
         }
     }
@@ -31,9 +31,9 @@ public class zidanscript : MonoBehaviour {
     {
         if(coll.GetType().Name == "BoxCollider")
         {
-            if(dididi!=null)
+            if(lessdi!=null)
             {
-                if(coll.transform==dididi.transform)
+                if(coll.transform==lessdi.transform)
                 {
                     ch_xutiao = coll.transform.FindChild("em_xuetiao").gameObject;
                     lfsc = ch_xutiao.GetComponent<lifetiaoscript>();

@@ -3,7 +3,7 @@ using UnityEngine;
 public class zidanscript_d : MonoBehaviour {
 
     private direnai si;
-    private GameObject dididi;
+    private GameObject lessdi;
     private GameObject fu;
     private GameObject ch_xutiao;
     private lifetiaoscript lfsc;
@@ -15,12 +15,12 @@ public class zidanscript_d : MonoBehaviour {
 	private void Start () {
         fu = gameObject.transform.parent.gameObject;
         si = fu.GetComponent<direnai>();
-        dididi = si.findlessdi();
+        lessdi = si.findlessdi();
         Invoke("des_z", 1.5f);
     }
 	
 	private void Update () {
-        transform.LookAt(dididi.transform.position);
+        transform.LookAt(lessdi.transform.position);
         transform.Translate(Vector3.forward * 2);
     }
 
@@ -28,7 +28,7 @@ public class zidanscript_d : MonoBehaviour {
     {
         if(coll.GetType().Name == "BoxCollider")
         {
-            if(coll.transform==dididi.transform)
+            if(coll.transform==lessdi.transform)
             {
                 ch_xutiao = coll.transform.FindChild("em_xuetiao").gameObject;
                 lfsc = ch_xutiao.GetComponent<lifetiaoscript>();
