@@ -1,6 +1,5 @@
 // Stand-in for Unity's Object, GameObject, Component, Behaviour, MonoBehaviour and Transform, written for this
 // project (not Unity's code): plain objects in the scene that Player.cs keeps and steps.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
